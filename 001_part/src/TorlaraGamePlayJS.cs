@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TorlaraGamePlayJS : MonoBehaviour {
+    public virtual void GoBack() {
+    }
+
+    public virtual void QuitGameNow() {
+    }
+}

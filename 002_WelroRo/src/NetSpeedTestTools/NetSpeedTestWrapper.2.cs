@@ -1,0 +1,72 @@
+namespace WelroRo.NetSpeedTestTools
+{
+	/// <summary>
+	/// Repeats single tests until RequiredResultCount successes have been summed, then reports
+	/// their average.
+	/// </summary>
+	public class NetSpeedTestWrapper
+	{
+		NetSpeedTestExecutor speedTestExecutor;
+		NetSpeedTestResultValues resultValueSum = NetSpeedTestResultValues.EmptyValues ();
+		/// <summary>
+		/// The counters are static and shared by every instance, so Reset must be called before a
+		/// new series.
+		/// </summary>
+		static int attempts;
+		static int resultCount;
+
+		public static void Reset()
+		{
+			attempts=resultCount=0;
+		}
+
+		public void RunSpeedTest(NetSpeedTestOptions netSpeedTestOptions,SpeedTestResult resultCallback)
+		{
+			// Every run counts as an attempt, successful ones included, and the MaxFailCount check
+			// below compares against this total.
+			attempts++;
+			speedTestExecutor = new NetSpeedTestExecutor ();	
+			speedTestExecutor.TestUsing (netSpeedTestOptions.DownloadLink, netSpeedTestOptions.MaxStagnantTime,new SpeedTestResult
+			{
+				resultValues = (NetSpeedTestResultValues result) =>
+				{	
+					if(result.success)
+					{
+						resultCount++;
+						NetSpeedTestResultValues currentResultValues = new NetSpeedTestResultValues(result.timeTaken,result.dataDownloadedInMB,result.speedInMbps);
+						resultValueSum+=currentResultValues;
+						TorlaraConsole.Log("Results received: " + currentResultValues.ToString());
+						int requiredResultCount = netSpeedTestOptions.RequiredResultCount;
+						if(resultCount==requiredResultCount)
+						{
+							// Divides the summed values by the count, e.g. five runs summing 20
+							// Mbps give 4 Mbps.
+							NetSpeedTestResultValues averageValues = resultValueSum/requiredResultCount;
+							TorlaraConsole.Log("Average test metrics : " + (resultValueSum/requiredResultCount).ToString());
+							resultCallback.resultValues(averageValues);
+						}
+						else
+						{
+							// Each further test starts from the previous test's callback, so the
+							// tests run one after another and never overlap.
+							RunSpeedTest(netSpeedTestOptions,resultCallback);
+						}
+					}
+					else
+					{
+						if(attempts<netSpeedTestOptions.MaxFailCount)
+						{
+							RunSpeedTest(netSpeedTestOptions,resultCallback);
+						}
+						else
+						{
+							TorlaraConsole.Log("Failed after " + netSpeedTestOptions.MaxFailCount + " attemps");
+							resultCallback.resultValues(NetSpeedTestResultValues.FailureValues());
+						}
+					}
+
+				}
+			});
+		}
+	}
+}
