@@ -1,5 +1,4 @@
 using UnityEngine;
-using WelroRo.Ads.Download;
 using WelroRo.Ads;
 using System.Collections.Generic;
 

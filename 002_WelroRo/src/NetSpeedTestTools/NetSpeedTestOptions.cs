@@ -6,7 +6,7 @@ namespace WelroRo.NetSpeedTestTools
 	/// </summary>
 	public class NetSpeedTestOptions
 	{
-		static string defaultDownloadLink ="http://www.bing.com";
+		public static string defaultDownloadLink ="http://www.bing.com";
 		static int defaultMaxFailCount = 3;
 		static int defaultResultCountRequired = 5;
 		static float defaultMaxStagnantTime = 5;

@@ -17,7 +17,7 @@ namespace WelroRo.Utils
 		/// <summary>
 		/// Takes milliseconds, matching ToUnixTime times 1000: "12000" gives the epoch plus 12 s.
 		/// </summary>
-		public static DateTime ToHumanTime(string unixTimeStamp)
+		public static DateTime ToHumanTime(this string unixTimeStamp)
 		{
 			DateTime epoch = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc);
 

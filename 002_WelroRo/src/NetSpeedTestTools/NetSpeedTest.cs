@@ -4,8 +4,10 @@ namespace WelroRo.NetSpeedTestTools
 	/// Repeats single tests until RequiredResultCount successes have been summed, then reports
 	/// their average.
 	/// </summary>
-	public class NetSpeedTestWrapper
+	public class NetSpeedTest
 	{
+		public static readonly NetSpeedTest Instance = new NetSpeedTest ();
+
 		NetSpeedTestExecutor speedTestExecutor;
 		NetSpeedTestResultValues resultValueSum = NetSpeedTestResultValues.EmptyValues ();
 		/// <summary>
@@ -20,7 +22,7 @@ namespace WelroRo.NetSpeedTestTools
 			attempts=resultCount=0;
 		}
 
-		public void RunSpeedTest(NetSpeedTestOptions netSpeedTestOptions,SpeedTestResult resultCallback)
+		public void StartTest(NetSpeedTestOptions netSpeedTestOptions,SpeedTestResult resultCallback)
 		{
 			// Every run counts as an attempt, successful ones included, and the MaxFailCount check
 			// below compares against this total.
@@ -49,14 +51,14 @@ namespace WelroRo.NetSpeedTestTools
 						{
 							// Each further test starts from the previous test's callback, so the
 							// tests run one after another and never overlap.
-							RunSpeedTest(netSpeedTestOptions,resultCallback);
+							StartTest(netSpeedTestOptions,resultCallback);
 						}
 					}
 					else
 					{
 						if(attempts<netSpeedTestOptions.MaxFailCount)
 						{
-							RunSpeedTest(netSpeedTestOptions,resultCallback);
+							StartTest(netSpeedTestOptions,resultCallback);
 						}
 						else
 						{
