@@ -138,7 +138,7 @@ public static class Program
         return text;
     }
 
-    /// <summary>The scene, the time scale, each active text and what each active renderer shows.</summary>
+    /// <summary>The scene, the time scale, each active text, and the texture or material that each active renderer shows.</summary>
     public static void Show()
     {
         Console.WriteLine("Scene: " + Application.loadedLevelName + "  timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
@@ -147,8 +147,8 @@ public static class Program
             TextMesh text = go.GetComponent<TextMesh>();
             if (text != null) Console.WriteLine("  " + go.name + ": " + text.text);
             Renderer renderer = go.GetComponent<Renderer>();
-            if (renderer != null && renderer.enabled && renderer.material.mainTexture != null)
-                Console.WriteLine("  " + go.name + " shows " + renderer.material.mainTexture.name);
+            if (renderer != null && renderer.enabled)
+                Console.WriteLine("  " + go.name + " shows " + (renderer.material.mainTexture != null ? renderer.material.mainTexture.name : renderer.material.name));
         }
     }
 }

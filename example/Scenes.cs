@@ -129,6 +129,7 @@ public static class Scenes
         teamSelect.sRight = O("selectRight");
         teamSelect.speed = 5;
 
+        O("confirmButton").AddComponent<Animation>();
         Text("loadingAnim", "Loading match...", false);
         Text("drainNotice", "Out of energy drinks", false);
         foreach (string tag in new[] { "confirm", "no", "yes", "main", "reset", "start", "settings", "back", "calendar", "standings", "play", "ads", "play1", "multi", "squad1", "squad", "sound", "dh", "dl", "ln", "lp", "exit" })

@@ -12,9 +12,16 @@ using Xunit;
 /// <summary>A fresh player for each test: its own data folder, no objects, and the SDK's singletons cleared.</summary>
 static class Sandbox
 {
+    static StringWriter output;
+
+    /// <summary>What the game printed since the reset.</summary>
+    public static string Printed { get { lock (output) return output.ToString(); } }
+
     public static string Reset()
     {
         Engine.Reset();
+        output = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(output));
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Application.persistentDataPath);
         Clear(typeof(Torlara), "instance", "isDone", "saved", "doQuit");
@@ -33,6 +40,41 @@ static class Sandbox
             FieldInfo field = type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
             field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
         }
+    }
+
+    /// <summary>A fresh player with these prefs set, the SDK pointed at a closed port here, and the scene loaded.</summary>
+    public static void Load(string sceneName, params object[] prefs)
+    {
+        Reset();
+        for (int i = 0; i < prefs.Length; i += 2)
+        {
+            if (prefs[i + 1] is int) PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+            else PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
+        }
+        Program.PointSdkAt("http://127.0.0.1:1");
+        Scenes.Register();
+        Engine.LoadScene(sceneName);
+        Engine.Frame(0.02f);
+    }
+
+    /// <summary>A tap on the active object: OnMouseDown, then OnMouseUp a frame later.</summary>
+    public static void Click(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        Assert.True(target != null, name + " is not active");
+        Engine.Tap(target, "OnMouseDown");
+        Engine.Frame(0.02f);
+        Engine.Tap(target, "OnMouseUp");
+    }
+
+    public static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<TextMesh>().text;
+    }
+
+    public static bool Active(string name)
+    {
+        return GameObject.Find(name) != null;
     }
 
     /// <summary>Steps frames of the given length until the time has passed.</summary>

@@ -26,9 +26,6 @@ public class GameButtons : MonoBehaviour {
       GameObject.Find("menu").SendMessage("PauseGame");
         if(tagb == "resume" ) {
             GameObject.Find("menu").SendMessage("ResumeGame");
-            // PauseGame sets timeScale to 0, and ResumeGame then sets it to 1.2, so this 1 is
-            // overwritten by the message sent just before it.
-            Time.timeScale = 1;
         }
         if(tagb == "shareReplay" )
             GameObject.Find("RecordingGamePlay").SendMessage("ItsNotBraggingIfItsTrue");

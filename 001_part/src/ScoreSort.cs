@@ -52,7 +52,7 @@ public class ScoreSort : MonoBehaviour {
 		for (int j = 0; j < sorted.Length; j++) {
 			for (int i = 0; i < sorted.Length; i++) {
 			
-				if ((bools [j] == false) && (bools1 [i] == false) && (standingsScore [j] == sorted [i])) {
+				if ((bools [j] == false) && (bools1 [i] == false) && (standingsScore [i] == sorted [j])) {
 					teamSorted [j] = teams [i];
 					bools [j] = true;
 					bools1 [i] = true;

@@ -129,6 +129,9 @@ namespace WelroRo
 
 		private void HandleOnGameQuit()
 		{
+			// Should the session's end not quit the game within three seconds, ForceQuit does.
+			this.quitTimeoutTask = new Task (QuitTimoutTask ());
+
 			if (terminated || displaysRegistered != null)
 			{
 				return;

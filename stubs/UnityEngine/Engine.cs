@@ -57,7 +57,7 @@ namespace UnityEngine
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly List<string> sceneNames = new List<string>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
-        static readonly MainThreadContext context = new MainThreadContext();
+        static MainThreadContext context = new MainThreadContext();
         static string pendingScene;
         static AsyncOperation pendingOperation;
 
@@ -85,6 +85,8 @@ namespace UnityEngine
             Time.time = 0;
             Time.timeScale = 1;
             quitRequested = false;
+            // Callbacks posted to the old context are left behind with its objects.
+            context = new MainThreadContext();
             SynchronizationContext.SetSynchronizationContext(context);
         }
 
@@ -179,9 +181,7 @@ namespace UnityEngine
                 : new[] { Convert.ChangeType(value, method.GetParameters()[0].ParameterType) };
             Guard(() =>
             {
-                object result;
-                try { result = method.Invoke(target, args); }
-                catch (TargetInvocationException e) { throw e.InnerException; }
+                object result = method.Invoke(target, args);
                 if (result is IEnumerator) StartRoutine(target, (IEnumerator)result);
             });
             return true;
@@ -211,7 +211,11 @@ namespace UnityEngine
         public static void Guard(Action action)
         {
             try { action(); }
-            catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+            catch (Exception e)
+            {
+                Exception thrown = e is TargetInvocationException ? e.InnerException : e;
+                Debug.LogError(thrown.GetType().Name + ": " + thrown.Message + "\n" + thrown.StackTrace);
+            }
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator enumerator)
