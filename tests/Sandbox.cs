@@ -30,6 +30,7 @@ static class Sandbox
         Clear(typeof(EventExchange), "OnTorlaraAdDownloaded", "OnGameQuit");
         Clear(typeof(WelroRo.Ads.TorlaraCache), "OnTorlaraAdLoad");
         NetSpeedTest.Reset();
+        typeof(NetSpeedTest).GetField("resultValueSum", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(NetSpeedTest.Instance, NetSpeedTestResultValues.EmptyValues());
         return Application.persistentDataPath;
     }
 
@@ -75,6 +76,18 @@ static class Sandbox
     public static bool Active(string name)
     {
         return GameObject.Find(name) != null;
+    }
+
+    /// <summary>Runs frames, paced so that network answers arrive, until the condition holds.</summary>
+    public static void RunUntil(Func<bool> condition, float frame = 0.1f, int sleepMs = 10, int seconds = 30)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            Assert.True(DateTime.Now < end, "timed out");
+            Engine.Frame(frame);
+            System.Threading.Thread.Sleep(sleepMs);
+        }
     }
 
     /// <summary>Steps frames of the given length until the time has passed.</summary>

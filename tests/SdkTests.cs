@@ -102,4 +102,22 @@ public class SdkTests
         Assert.Equal("devAssignedTexture>0", json["t_PO_5"]);
         Assert.Equal(0L, json["sessionDuration"]);
     }
+
+    [Fact]
+    public void TheConsoleBuffersEveryMessageAndWritesNoLogFileOffTheWindowsEditor()
+    {
+        Sandbox.Reset();
+        TorlaraLocalPaths.EnsureLocalStructure("game1");
+        TorlaraConsole.Disable();
+        TorlaraConsole.Log("quiet message");
+        TorlaraConsole.Error("loud message");
+        Offline.WriteLogs();
+
+        Assert.DoesNotContain("quiet message", Sandbox.Printed);
+        Assert.Contains("loud message", Sandbox.Printed);
+        string buffered = TorlaraConsole.GetBuilderContents();
+        Assert.Contains("quiet message\nloud message\n", buffered);
+        Assert.Contains("***TORLARA_SESSION_ENDED AT", buffered);
+        Assert.False(File.Exists(TorlaraLocalPaths.logPath));
+    }
 }

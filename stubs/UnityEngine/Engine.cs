@@ -75,6 +75,7 @@ namespace UnityEngine
         /// <summary>Clears every object, routine and clock, as a fresh start of the player.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear();
             invokes.Clear();
             routines.Clear();
