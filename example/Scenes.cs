@@ -47,6 +47,14 @@ public static class Scenes
         return Enumerable.Range(1, count).Select(i => Text(prefix + i, text)).ToArray();
     }
 
+    /// <summary>The multiplayer service's object, tagged np.</summary>
+    static void Multiplayer()
+    {
+        GameObject multiplayer = O("multiplayer");
+        multiplayer.tag = "np";
+        multiplayer.AddComponent<MultiplayerService>();
+    }
+
     static void LoadScene()
     {
         scene = new Dictionary<string, GameObject>();
@@ -119,9 +127,7 @@ public static class Scenes
             set.n = n;
             set.teams = Teams.Take(7).ToArray();
         }
-        GameObject multiplayer = O("multiplayer");
-        multiplayer.tag = "np";
-        multiplayer.AddComponent<MultiplayerService>();
+        Multiplayer();
 
         TeamSelect teamSelect = O("TeamSelect").AddComponent<TeamSelect>();
         teamSelect.selectionTransform = O("selection");
@@ -221,9 +227,7 @@ public static class Scenes
         O("Main Camera");
         O("ShowVideo").AddComponent<ShowVideo>();
         O("RecordingGamePlay").AddComponent<RecordingGamePlay>();
-        GameObject multiplayer = O("multiplayer");
-        multiplayer.tag = "np";
-        multiplayer.AddComponent<MultiplayerService>();
+        Multiplayer();
 
         GameMenuControls menu = O("menu").AddComponent<GameMenuControls>();
         menu.guiscr = O("gui");
