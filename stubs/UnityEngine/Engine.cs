@@ -289,8 +289,8 @@ namespace UnityEngine
             if (!objects.Remove(go)) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (mb.started) Call(mb, "OnDestroy");
+            // Its coroutines end at their next step, where Ready finds their owner dead.
             go.destroyed = true;
-            StopRoutines(r => r.owner.gameObject == go);
         }
     }
 }
