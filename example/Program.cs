@@ -138,7 +138,10 @@ public static class Program
         return text;
     }
 
-    /// <summary>The scene, the time scale, each active text, and the texture or material that each active renderer shows.</summary>
+    /// <summary>
+    /// The scene, the time scale, and for each active object its text, its position where it is not
+    /// (0, 0, 0), and what its renderer shows: a sprite renderer's sprite, else the texture or material.
+    /// </summary>
     public static void Show()
     {
         Console.WriteLine("Scene: " + Application.loadedLevelName + "  timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
@@ -146,8 +149,13 @@ public static class Program
         {
             TextMesh text = go.GetComponent<TextMesh>();
             if (text != null) Console.WriteLine("  " + go.name + ": " + text.text);
+            Vector3 p = go.transform.position;
+            if (p != Vector3.zero) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1}, {2}, {3})", go.name, p.x, p.y, p.z));
             Renderer renderer = go.GetComponent<Renderer>();
-            if (renderer != null && renderer.enabled)
+            SpriteRenderer sprite = renderer as SpriteRenderer;
+            if (sprite != null && sprite.enabled)
+                Console.WriteLine("  " + go.name + " shows " + (sprite.sprite != null ? sprite.sprite.name : "no sprite"));
+            else if (renderer != null && renderer.enabled)
                 Console.WriteLine("  " + go.name + " shows " + (renderer.material.mainTexture != null ? renderer.material.mainTexture.name : renderer.material.name));
         }
     }

@@ -138,26 +138,13 @@ public static class Scenes
         O("confirmButton").AddComponent<Animation>();
         Text("loadingAnim", "Loading match...", false);
         Text("drainNotice", "Out of energy drinks", false);
-        foreach (string tag in new[] { "confirm", "no", "yes", "main", "reset", "start", "settings", "back", "calendar", "standings", "play", "ads", "play1", "multi", "squad1", "squad", "sound", "dh", "dl", "ln", "lp", "exit" })
+        foreach (string tag in new[] { "confirm", "no", "yes", "main", "reset", "start", "settings", "back", "calendar", "standings", "play", "ads", "play1", "multi", "squad1", "sound", "dh", "dl", "ln", "lp", "exit" })
+            Button(tag + "Button", tag, 1, "h");
+        // The calendar's fourteen fixtures: seven at home, seven away, level 1 to 7 each.
+        for (int level = 1; level <= 7; level++)
         {
-            SelectionButtons button = O(tag + "Button").AddComponent<SelectionButtons>();
-            button.tagb = tag;
-            button.initialSize = new Vector3(1, 1, 1);
-            button.hoverSize = new Vector3(1.1f, 1.1f, 1);
-            button.difficulty = new[] { "Easy", "Medium", "Hard" };
-            button.speed = new[] { 0.8f, 1f, 1.2f };
-            button.stamina = new[] { 1.2f, 1f, 0.8f };
-            button.languages = new[] { "English", "Hindi", "Bengali" };
-            button.timeFactor = new[] { 1f, 1.5f, 2f };
-            button.hora = "h";
-            button.playint = 1;
-            button.loadAnim = O("loadingAnim");
-            button.a = O("backButton");
-            button.b = O("squad1Button");
-            button.c = O("startButton");
-            button.c1 = O("settingsButton");
-            button.c2 = O("multiButton");
-            button.drainEnergy = O("drainNotice");
+            Button("homeFixture" + level, "squad", level, "h");
+            Button("awayFixture" + level, "squad", level, "a");
         }
 
         Text("replayStatus");
@@ -218,6 +205,28 @@ public static class Scenes
         O("teamScroller").AddComponent<TeamMenuEffect>();
         O("clock").AddComponent<TimeMagic>();
         O("leagueBanner").AddComponent<AnIFL>();
+    }
+
+    static void Button(string name, string tag, int playint, string hora)
+    {
+        SelectionButtons button = O(name).AddComponent<SelectionButtons>();
+        button.tagb = tag;
+        button.initialSize = new Vector3(1, 1, 1);
+        button.hoverSize = new Vector3(1.1f, 1.1f, 1);
+        button.difficulty = new[] { "Easy", "Medium", "Hard" };
+        button.speed = new[] { 0.8f, 1f, 1.2f };
+        button.stamina = new[] { 1.2f, 1f, 0.8f };
+        button.languages = new[] { "English", "Hindi", "Bengali" };
+        button.timeFactor = new[] { 1f, 1.5f, 2f };
+        button.hora = hora;
+        button.playint = playint;
+        button.loadAnim = O("loadingAnim");
+        button.a = O("backButton");
+        button.b = O("squad1Button");
+        button.c = O("startButton");
+        button.c1 = O("settingsButton");
+        button.c2 = O("multiButton");
+        button.drainEnergy = O("drainNotice");
     }
 
     static void FootballMatch()

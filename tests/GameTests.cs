@@ -78,7 +78,6 @@ public class GameTests
         Load("Main_Menu");
         Assert.Equal("ON", Text("sound"));
         Click("soundButton");
-        Click("soundButton");
         Assert.Equal("OFF", Text("sound"));
         Assert.Equal(0f, AudioListener.volume);
 
@@ -132,18 +131,18 @@ public class GameTests
     public void AFixtureFillsBothSquadsOrShowsTheDrainNotice()
     {
         Load("Main_Menu", "ED", 0, "Local", "Delhi", "ci", 2);
-        Click("squadButton");
+        Click("awayFixture5");
         Assert.True(Active("drainNotice"));
 
         PlayerPrefs.SetInt("ED", 1);
-        Click("squadButton");
+        Click("awayFixture5");
         Run(2);
-        Assert.Equal("Mumbai", PlayerPrefs.GetString("Visit"));
-        Assert.Equal("h", PlayerPrefs.GetString("HOA"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+        Assert.Equal("Pune", PlayerPrefs.GetString("Visit"));
+        Assert.Equal("a", PlayerPrefs.GetString("HOA"));
+        Assert.Equal(5, PlayerPrefs.GetInt("Level"));
         Assert.Equal(new Vector3(-40, 10, 0), MenuPosition);
         Assert.Equal("Delhi player 1", Text("myPlayer1"));
-        Assert.Equal("Mumbai player 11", Text("otherPlayer11"));
+        Assert.Equal("Pune player 11", Text("otherPlayer11"));
     }
 
     [Fact]
@@ -357,6 +356,11 @@ public class GameTests
         Assert.Equal(200000, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(1, PlayerPrefs.GetInt("GoldBall"));
         Assert.Equal("SELECTED", Text("goldStatus"));
+        Engine.LoadScene("Football_Match");
+        Engine.Frame(0.02f);
+        Assert.Equal("Gold ball", GameObject.Find("ball").GetComponent<Renderer>().material.name);
+        Engine.LoadScene("Main_Menu");
+        Engine.Frame(0.02f);
         Click("classicballButton");
         Assert.Equal(0, PlayerPrefs.GetInt("Ball"));
         Click("goldballButton");
@@ -367,7 +371,7 @@ public class GameTests
     [Fact]
     public void TheShopRewardsVideosChecksTheAppAndResetsTheGame()
     {
-        Load("Main_Menu", "ED", 1, "Cash", 100);
+        Load("Main_Menu", "ED", 1);
         Click("replayButton");
         Assert.Equal("ENABLED", Text("replayStatus"));
         Assert.Equal(1, PlayerPrefs.GetInt("WatchStatus"));
@@ -385,8 +389,8 @@ public class GameTests
         InstalledAppChecker.installedPackages.Add("com.example.roadtrip");
         Click("roadtripButton");
         InstalledAppChecker.installedPackages.Clear();
-        Assert.Equal(500100, PlayerPrefs.GetInt("Cash"));
-        Assert.Equal("500,100", Text("cashText"));
+        Assert.Equal(510000, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal("510,000", Text("cashText"));
 
         Click("resetGameButton");
         Assert.Equal(0f, GameObject.Find("resetConfirm").transform.position.y);

@@ -10,9 +10,7 @@ public class AppCheck : MonoBehaviour {
 	public void Installed() {
 	  PlayerPrefs.SetInt("Rewarded", 1);
       int celeb;
-      // Cash has no default here, unlike the 10,000 used in GameMenuControls, so an unsaved
-      // balance starts from 0.
-      celeb = PlayerPrefs.GetInt("Cash");
+      celeb = PlayerPrefs.GetInt("Cash",10000);
       celeb = celeb + 500000;
       PlayerPrefs.SetInt("Cash", celeb);
       cashText.GetComponent<TextMesh>().text = celeb.ToString("n0");

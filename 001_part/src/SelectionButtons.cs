@@ -182,8 +182,7 @@ public class SelectionButtons : MonoBehaviour {
 		}
 
 		if(tagb == "sound"){
-			// A missing Sound key reads as 0, so the first press turns sound on.
-			s = PlayerPrefs.GetInt("Sound");
+			s = PlayerPrefs.GetInt("Sound",1);
 			if (s == 1){ 
 				s = 0;
 				GameObject.Find("sound").GetComponent<TextMesh>().text = "OFF";

@@ -200,6 +200,7 @@ public class ShopClickTrack : MonoBehaviour {
 			cash -= 1000000;
 			PlayerPrefs.SetInt("Cash",cash);
 			PlayerPrefs.SetInt("GoldBall",1);
+			PlayerPrefs.SetInt("Ball",1);
 			GoldBought();
 		}
 		else {
