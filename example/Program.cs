@@ -149,8 +149,7 @@ public static class Program
         {
             TextMesh text = go.GetComponent<TextMesh>();
             if (text != null) Console.WriteLine("  " + go.name + ": " + text.text);
-            Vector3 p = go.transform.position;
-            if (p != Vector3.zero) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1}, {2}, {3})", go.name, p.x, p.y, p.z));
+            if (go.transform.position != Vector3.zero) Console.WriteLine("  " + go.name + " at " + go.transform.position);
             Renderer renderer = go.GetComponent<Renderer>();
             SpriteRenderer sprite = renderer as SpriteRenderer;
             if (sprite != null && sprite.enabled)
