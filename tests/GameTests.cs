@@ -9,11 +9,6 @@ using static Sandbox;
 /// <summary>The game's jobs, run through the scenes as the start program builds them.</summary>
 public class GameTests
 {
-    static int Count(string text)
-    {
-        return Printed.Split(new[] { text }, StringSplitOptions.None).Length - 1;
-    }
-
     static Vector3 MenuPosition { get { return GameObject.Find("CommonBG").transform.position; } }
 
     [Fact]
@@ -110,7 +105,7 @@ public class GameTests
     [Fact]
     public void TheTickRefillsADrinkAtZeroAndShowsFullAtFive()
     {
-        Load("Main_Menu", "ED", 4, "FirstTime", 1, "SavedTime", 3, "TimeStampNow", DateTime.Now.ToBinary().ToString());
+        Load("Main_Menu", "ED", 4, "FirstTime", 1, "SavedTime", 2, "TimeStampNow", DateTime.Now.ToBinary().ToString());
         Run(1);
         Assert.Equal("Refill in 00:01", Text("textEnergyTime"));
         Run(1);
@@ -122,9 +117,9 @@ public class GameTests
     [Fact]
     public void TimeSpentClosedRefillsDrinks()
     {
-        Load("Main_Menu", "ED", 2, "FirstTime", 1, "SavedTime", 600, "TimeStampNow", DateTime.Now.AddSeconds(-1500).ToBinary().ToString());
-        Assert.Equal("4/5", Text("energyText"));
-        Assert.Equal("Refill in 15:0", Text("textEnergyTime"));
+        Load("Main_Menu", "ED", 2, "FirstTime", 1, "SavedTime", 100, "TimeStampNow", DateTime.Now.AddSeconds(-200).ToBinary().ToString());
+        Assert.Equal("3/5", Text("energyText"));
+        Assert.Equal("Refill in 28:20", Text("textEnergyTime"));
     }
 
     [Fact]
@@ -212,10 +207,13 @@ public class GameTests
         Judge(4, 1);
         Assert.Equal(10, PlayerPrefs.GetInt("ScoreGoa"));
         Assert.Equal(2, PlayerPrefs.GetInt("Wins"));
+        Judge(2, 2);
+        Judge(1, 0);
+        Assert.Equal(10, PlayerPrefs.GetInt("ScoreGoa"));
         Judge(0, 2);
         Assert.Equal("You Lose!", Text("resultText"));
         Assert.Equal(10, PlayerPrefs.GetInt("ScorePune"));
-        Assert.Equal(500 + 500 + 30000 + 40000 + 1000, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal(500 + 500 + 30000 + 40000 + 500 + 10000 + 1000, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(1, PlayerPrefs.GetInt("Losses"));
 
         PlayerPrefs.SetInt("Multiplayer", 1);

@@ -17,6 +17,11 @@ static class Sandbox
     /// <summary>What the game printed since the reset.</summary>
     public static string Printed { get { lock (output) return output.ToString(); } }
 
+    public static int Count(string text)
+    {
+        return Printed.Split(new[] { text }, StringSplitOptions.None).Length - 1;
+    }
+
     public static string Reset()
     {
         Engine.Reset();

@@ -139,9 +139,7 @@ public void Judge() {
                 gamePlayed = true;
                 if(adShow) {
                     GameObject.Find("ShowVideo").SendMessage("ShowAd");
-                    int goals = 0;
-                    // goals starts at 0, so this stores only this match's local score rather than
-                    // adding to a running total.
+                    int goals = PlayerPrefs.GetInt("TotalGoals",0);
                     goals = goals + localscore;
                     PlayerPrefs.SetInt("TotalGoals",goals);
                 }
@@ -226,14 +224,14 @@ public void Judge() {
             cel = cel+ pu;
             finalCash.GetComponent<TextMesh>().text = cel.ToString("n0");
             PlayerPrefs.SetInt("Cash", cel);
-            // A tie gives each side 5 points once per fixture; the key is then set to 5 so a
-            // repeat tie adds nothing.
-            if(levelScore != 5) {
+            // A tie gives each side 5 points once per fixture, and none where that side already
+            // won it (10); the key is then set to 5 so a repeat tie adds nothing.
+            if(levelScore < 5) {
                 myScore = myScore + 5;
                 PlayerPrefs.SetInt("Score"+myTeam, myScore);
                 PlayerPrefs.SetInt("ScoreOfLevel"+level+"At"+homeOrAway+"OfTeam"+myTeam, 5);
             }
-            if(elevelScore != 5) {
+            if(elevelScore < 5) {
                 eScore = eScore + 5;
                 PlayerPrefs.SetInt("Score"+visitTeam, eScore);
                 PlayerPrefs.SetInt("ScoreOfLevel"+level+"At"+homeOrAway+"OfTeam"+visitTeam, 5);

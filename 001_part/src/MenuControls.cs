@@ -116,9 +116,9 @@ public class MenuControls : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Applies the time since the last saved tick. The drinks added are the whole elapsed seconds
-	/// divided by the seconds that were left. For example, with 600 left and 1500 elapsed, 2 are
-	/// added and the countdown becomes |600-1500| = 900. A result below -1800 restarts at timeCopy.
+	/// Applies the time since the last saved tick. A drink is added when the seconds that were left
+	/// run out, then one every timeCopy seconds. For example, with 100 left and 200 elapsed, 1 is
+	/// added and the countdown becomes 1800-100 = 1700.
 	/// </summary>
 	public virtual void TimeCalculate () {
 		int remainder = 0;
@@ -128,9 +128,9 @@ public class MenuControls : MonoBehaviour {
 		System.DateTime lastDateTiming = System.DateTime.FromBinary (tempLong);
 
 		System.TimeSpan difference = currentDate.Subtract (lastDateTiming);
-		energyToAdd = ((int)(difference.TotalSeconds / totalSecondsToCount));
+		energyToAdd = ((int)difference.TotalSeconds + timeCopy - totalSecondsToCount) / timeCopy;
 		remainder = (int)difference.TotalSeconds % 1800;
-		totalSecondsToCount = (int)(totalSecondsToCount - difference.TotalSeconds);
+		totalSecondsToCount = totalSecondsToCount - (int)difference.TotalSeconds + energyToAdd * timeCopy;
 		if (totalSecondsToCount < -1800)
 			totalSecondsToCount = timeCopy;
 		if (totalSecondsToCount < 0)
