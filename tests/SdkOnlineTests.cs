@@ -156,6 +156,25 @@ public class SdkOnlineTests : IDisposable
     }
 
     [Fact]
+    public void AnUnreachableServerAnswersFailAndTheSessionIsSavedForTheNext()
+    {
+        BootWithCachedCampaign();
+        Engine.LoadScene("Football_Match");
+        Run(1.05f);
+        Engine.LoadScene("Main_Menu");
+        server.Stop();
+
+        Engine.Broadcast("OnApplicationPause", true);
+        RunUntil(() => File.Exists(TorlaraLocalPaths.dataPath));
+        Assert.Contains("\"Game_ID\":\"football-league\"", File.ReadAllText(TorlaraLocalPaths.dataPath));
+
+        HermesResponseValues answer = null;
+        new HermesResource().GetAdResponseAsJSON(Scenes.GameID, "device", "apps", new HermesResponse { responseValues = v => answer = v });
+        RunUntil(() => answer != null);
+        Assert.Equal(HermesResponseCase.Fail, answer.ResponseCase);
+    }
+
+    [Fact]
     public void QuitBroadcastsWithACampaignAndQuitsAtOnceWhenDone()
     {
         BootWithCachedCampaign();
@@ -179,6 +198,7 @@ public class SdkOnlineTests : IDisposable
         Program.PointSdkAt("http://127.0.0.1:1");
         TorlaraLocalPaths.EnsureLocalStructure(Scenes.GameID);
         File.WriteAllText(TorlaraLocalPaths.hermesDirectory + "1_1577836800000_4102444800000_5_spring.png", "blank");
+        File.WriteAllText(TorlaraLocalPaths.hermesDirectory + "download.png.tmp", "blank");
         Assert.Equal(TorlaraMode.Offline, Boot());
         Assert.True(Torlara.Instance.HasCampaign);
         Run(0.5f);
@@ -200,14 +220,23 @@ public class SdkOnlineTests : IDisposable
         RunUntil(() => average != null);
         Assert.True(average.success);
         Assert.Equal(2f, average.dataDownloadedInMB);
-        Assert.Equal(2, Printed.Split(new[] { "Results received" }, StringSplitOptions.None).Length - 1);
+        Assert.Equal(2, Count("Results received"));
 
         NetSpeedTestResultValues sum = new NetSpeedTestResultValues(1, 2, 10) + new NetSpeedTestResultValues(3, 2, 20);
         Assert.Equal(15f, (sum / 2).speedInMbps);
         Assert.False((sum + NetSpeedTestResultValues.FailureValues()).success);
 
         NetSpeedTest.Reset();
+        server.speedTestLimit = Count("GET /speedtest") + 2;
         NetSpeedTestResultValues failed = null;
+        NetSpeedTest.Instance.StartTest(new NetSpeedTestOptions(address + "/speedtest", 3, 5, 5), new SpeedTestResult { resultValues = v => failed = v });
+        RunUntil(() => failed != null);
+        Assert.False(failed.success);
+        Assert.Equal(4, Count("Results received"));
+        Assert.Equal(7, Count("GET /speedtest"));
+
+        NetSpeedTest.Reset();
+        failed = null;
         NetSpeedTest.Instance.StartTest(new NetSpeedTestOptions("http://127.0.0.1:1/", 3, 5, 5), new SpeedTestResult { resultValues = v => failed = v });
         RunUntil(() => failed != null);
         Assert.False(failed.success);

@@ -93,12 +93,14 @@ public class SdkTests
         LevelStats stats = new LevelStats { levelId = 2, currentTime = new DateTime(1970, 1, 1, 0, 0, 12, DateTimeKind.Utc) };
         stats.AddStatsFromDisplayLifetimeValues(new TorlaraAdDisplayValues { id = 1, displayDuration = 3.456f, mode = TorlaraAdDisplayMode.DeveloperAssigned });
         stats.AddStatsFromDisplayLifetimeValues(new TorlaraAdDisplayValues { id = 4, displayDuration = 0f, mode = TorlaraAdDisplayMode.DeveloperAssigned });
+        stats.AddStatsFromDisplayLifetimeValues(new TorlaraAdDisplayValues { id = 2, displayDuration = 0.004f, mode = TorlaraAdDisplayMode.DeveloperAssigned });
 
         var json = (Dictionary<string, object>)Json.Deserialize(stats.ToJSON());
         Assert.Equal("12000", json["DT_Stamp"]);
         Assert.Equal("2", json["LevelNumber"]);
         Assert.Equal("devAssignedTexture>0", json["t_PO_1"]);
         Assert.Equal("devAssignedTexture>3.46", json["t_PO_2"]);
+        Assert.Equal("devAssignedTexture>0", json["t_PO_3"]);
         Assert.Equal("devAssignedTexture>0", json["t_PO_5"]);
         Assert.Equal(0L, json["sessionDuration"]);
     }

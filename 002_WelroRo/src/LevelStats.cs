@@ -49,9 +49,9 @@ namespace WelroRo
 				break;
 			}
 
-			// Rounds through "#.##": 3.456 becomes "3.46", which parses to 3.46. A duration under
-			// 0.005 formats as an empty string, which float.Parse rejects.
-			this.adDisplayViewDurations [adDisplayValues.id] += float.Parse (adDisplayValues.displayDuration.ToString ("#.##"));
+			// Rounds through "0.##": 3.456 becomes "3.46", which parses to 3.46, and a duration
+			// under 0.005 becomes "0".
+			this.adDisplayViewDurations [adDisplayValues.id] += float.Parse (adDisplayValues.displayDuration.ToString ("0.##"));
 		
 			// All seven figures are rebuilt on each call, e.g. "devAssignedTexture>3.46". If no
 			// call gets this far, they stay null.

@@ -91,16 +91,17 @@ namespace WelroRo
 		}
 
 		/// <summary>
-		/// Relies on the builder already existing; only GetBuilderContents calls this.
+		/// Only GetBuilderContents calls this.
 		/// </summary>
 		private static void AddEndMarker()
 		{
+			EnsureBuilder ();
+
 			stringBuilder.Append ("***TORLARA_SESSION_ENDED AT " + System.DateTime.UtcNow.ToString () + "***");
 		}
 
 		/// <summary>
-		/// Each call appends another end marker. If nothing was ever logged and Enable was never
-		/// called, the builder is null and this throws.
+		/// Each call appends another end marker.
 		/// </summary>
 		public static string GetBuilderContents()
 		{

@@ -83,9 +83,10 @@ namespace WelroRo
 
 		private IEnumerator Updater(float frequency)
 		{
-			// A frequency of 10 gives a 0.1 s step. Each tick adds a fixed 0.1 s, although
-			// WaitForSeconds waits at least that long.
+			// A frequency of 10 gives a 0.1 s step. Each tick adds the time since the previous
+			// one, since WaitForSeconds waits at least that long.
 			float duration = 1/frequency;
+			float lastTime = Time.time;
 
 			while (true) 
 			{
@@ -99,10 +100,11 @@ namespace WelroRo
 					break;
 				}
 
-				this.levelPlayDuration += duration;
+				this.levelPlayDuration += Time.time - lastTime;
 
-				this.sessionDuration += duration;
+				this.sessionDuration += Time.time - lastTime;
 
+				lastTime = Time.time;
 				yield return new WaitForSeconds (duration);
 			}
 		}

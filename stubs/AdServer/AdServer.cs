@@ -15,6 +15,9 @@ public class AdServer
     /// <summary>The speed test's body size, and how long it waits before answering.</summary>
     public int speedTestBytes = 256 * 1024;
     public int speedTestDelayMs;
+    /// <summary>Speed tests past this count are answered 404.</summary>
+    public int speedTestLimit = int.MaxValue;
+    int speedTestsTaken;
     /// <summary>Sessions past this count get an empty answer, which the SDK reads as a failure.</summary>
     public int sessionLimit = int.MaxValue;
     int sessionsTaken;
@@ -58,7 +61,7 @@ public class AdServer
         Console.WriteLine("Ad server: " + request.HttpMethod + " " + path);
         try
         {
-            if (path == "/speedtest")
+            if (path == "/speedtest" && Interlocked.Increment(ref speedTestsTaken) <= speedTestLimit)
             {
                 Thread.Sleep(speedTestDelayMs);
                 Reply(context, 200, new byte[speedTestBytes]);

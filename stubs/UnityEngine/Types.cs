@@ -274,6 +274,8 @@ namespace UnityEngine
         public readonly bool isDone = true;
         byte[] bytes;
 
+        public void Dispose() { bytes = null; }
+
         public WWW(string url)
         {
             this.url = url;

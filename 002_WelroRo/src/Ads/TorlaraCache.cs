@@ -91,6 +91,7 @@ namespace WelroRo.Ads
                 Texture2D texture = new Texture2D(1, 1, TextureFormat.DXT5, false);
 
                 imageLoader.LoadImageIntoTexture(texture);
+                imageLoader.Dispose();
 
                 Torlara.Instance.Campaign.TorlaraAds[index].OnLoaded(texture);
 
@@ -106,6 +107,7 @@ namespace WelroRo.Ads
             {
                 // On failure isLoading stays true, so the updater never retries this ad.
                 TorlaraConsole.Error("Error caching image from drive.");
+                imageLoader.Dispose();
                 yield break;
             }
 

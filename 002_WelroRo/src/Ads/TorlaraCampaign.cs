@@ -51,8 +51,8 @@ namespace WelroRo.Ads
         }
 
         /// <summary>
-        /// The match is a substring test on the whole path, so a folder named "png" admits every
-        /// file in it. Every match must follow the ad naming rule, or the parse throws.
+        /// Only names ending in jpg, png or jpeg are taken. Every match must follow the ad naming
+        /// rule, or the parse throws.
         /// </summary>
         public static TorlaraCampaign FromLocalFiles(string directoryPath, string message, string successMessage)
         {
@@ -64,9 +64,9 @@ namespace WelroRo.Ads
 
             for (int i = 0; i < localTexturePaths.Length; i++)
             {
-                if ((localTexturePaths[i].Contains("jpg")) ||
-                    (localTexturePaths[i].Contains("png")) ||
-                    (localTexturePaths[i].Contains("jpeg"))
+                if ((localTexturePaths[i].EndsWith("jpg")) ||
+                    (localTexturePaths[i].EndsWith("png")) ||
+                    (localTexturePaths[i].EndsWith("jpeg"))
                     )
                 {
                     validLocalPaths.Add(localTexturePaths[i]);

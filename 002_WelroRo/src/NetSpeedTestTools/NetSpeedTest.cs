@@ -24,8 +24,8 @@ namespace WelroRo.NetSpeedTestTools
 
 		public void StartTest(NetSpeedTestOptions netSpeedTestOptions,SpeedTestResult resultCallback)
 		{
-			// Every run counts as an attempt, successful ones included, and the MaxFailCount check
-			// below compares against this total.
+			// Every run counts as an attempt, successful ones included; the MaxFailCount check below
+			// counts only the failed ones, attempts less successes.
 			attempts++;
 			speedTestExecutor = new NetSpeedTestExecutor ();	
 			speedTestExecutor.TestUsing (netSpeedTestOptions.DownloadLink, netSpeedTestOptions.MaxStagnantTime,new SpeedTestResult
@@ -56,7 +56,7 @@ namespace WelroRo.NetSpeedTestTools
 					}
 					else
 					{
-						if(attempts<netSpeedTestOptions.MaxFailCount)
+						if(attempts-resultCount<netSpeedTestOptions.MaxFailCount)
 						{
 							StartTest(netSpeedTestOptions,resultCallback);
 						}

@@ -98,8 +98,8 @@ namespace WelroRo.NetSpeedTestTools
 
 		void StartTestDownload(string url)
 		{
-			// The watchdog starts before the request so a call that throws still leaves it
-			// running.
+			// The watchdog starts before the request; a call that throws reports the failure and
+			// stops it.
 			assertProgressTask.Start ();
 			try {
 				webClient.DownloadDataAsync (new Uri (url));
@@ -110,6 +110,7 @@ namespace WelroRo.NetSpeedTestTools
 			{
 				TorlaraConsole.Log ("Offline, failed");
 				resultCallback.resultValues (NetSpeedTestResultValues.FailureValues ());
+				TerminateResources ();
 			}
 		}
 
@@ -163,6 +164,7 @@ namespace WelroRo.NetSpeedTestTools
 
 				assertProgressTask.Stop ();
 			}
+			webClient.Dispose ();
 		}
 	}
 }
