@@ -131,10 +131,6 @@ public class MenuControls : MonoBehaviour {
 		energyToAdd = ((int)difference.TotalSeconds + timeCopy - totalSecondsToCount) / timeCopy;
 		remainder = (int)difference.TotalSeconds % 1800;
 		totalSecondsToCount = totalSecondsToCount - (int)difference.TotalSeconds + energyToAdd * timeCopy;
-		if (totalSecondsToCount < -1800)
-			totalSecondsToCount = timeCopy;
-		if (totalSecondsToCount < 0)
-			totalSecondsToCount = -totalSecondsToCount;
 		EnergyResume ();
 	}
 	
