@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class ShopClickTrack : MonoBehaviour {
@@ -97,7 +96,7 @@ public class ShopClickTrack : MonoBehaviour {
 			// Start has already written the key, so the default of 1 here only matters if Start
 			// did not run for this tag.
 			wrs = PlayerPrefs.GetInt("WatchStatus",1);
-			print(RuntimeServices.op_Addition("WRS: ", wrs));
+			print("WRS: " + wrs);
 			if(wrs == 1){
 				watchReplayStatus.GetComponent<TextMesh>().text = "DISABLED";
 				PlayerPrefs.SetInt("WatchStatus",0);
