@@ -9,11 +9,10 @@ public class AppCheck : MonoBehaviour {
 	/// </summary>
 	public void Installed() {
 	  PlayerPrefs.SetInt("Rewarded", 1);
-      int celeb;
-      celeb = PlayerPrefs.GetInt("Cash",10000);
-      celeb = celeb + 500000;
-      PlayerPrefs.SetInt("Cash", celeb);
-      cashText.GetComponent<TextMesh>().text = celeb.ToString("n0");
+      int cash = PlayerPrefs.GetInt("Cash",10000);
+      cash = cash + 500000;
+      PlayerPrefs.SetInt("Cash", cash);
+      cashText.GetComponent<TextMesh>().text = cash.ToString("n0");
 	  PlayerPrefs.SetString("RoadTripInstalled", "yes");
 	}
 

@@ -42,16 +42,14 @@ public class GameMenuControls : MonoBehaviour {
             print("multiplayer");
             multiplayer = true;
         }
-        int ads = 0;
-        ads = PlayerPrefs.GetInt("AdsDisable",0);
+        int ads = PlayerPrefs.GetInt("AdsDisable",0);
         if(ads == 1)
             adShow = false;
         else
             adShow = true;
-        int configuration = 0;
-        configuration = PlayerPrefs.GetInt("GameStarted",0);
-        configuration++;
-        PlayerPrefs.SetInt("GameStarted",configuration);
+        int gamesStarted = PlayerPrefs.GetInt("GameStarted",0);
+        gamesStarted++;
+        PlayerPrefs.SetInt("GameStarted",gamesStarted);
         // Normal play runs at 1.2 times speed; ResumeGame restores this same value after a pause.
         Time.timeScale = 1.2f;
         myTeam = PlayerPrefs.GetString("Local");
@@ -143,31 +141,27 @@ public void Judge() {
                     goals = goals + localscore;
                     PlayerPrefs.SetInt("TotalGoals",goals);
                 }
-                int count = 0;
-                count = PlayerPrefs.GetInt("GamesPlayed",0);
+                int count = PlayerPrefs.GetInt("GamesPlayed",0);
                 count++;
                 PlayerPrefs.SetInt("GamesPlayed",count);
             }
         if(localscore > visitscore) {
             worl = "You Win!";
-            AudioSource.PlayClipAtPoint(winSound, GameObject.Find("Main Camera").gameObject.transform.position);
-            int wins = 0;
-            wins = PlayerPrefs.GetInt("Wins",0);
+            AudioSource.PlayClipAtPoint(winSound, GameObject.Find("Main Camera").transform.position);
+            int wins = PlayerPrefs.GetInt("Wins",0);
             wins++;
             PlayerPrefs.SetInt("Wins", wins);
-            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+""+level, 1);
+            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+level, 1);
             PlayerPrefs.SetInt("Win"+homeOrAway+"."+level,1);
-            int celebrate = 0;
-            int reward;
-            celebrate = PlayerPrefs.GetInt("Cash",10000);
-            currentCash.GetComponent<TextMesh>().text = celebrate.ToString("n0");
+            int cash = PlayerPrefs.GetInt("Cash",10000);
+            currentCash.GetComponent<TextMesh>().text = cash.ToString("n0");
             // The win reward is 10,000 per goal scored, so a 3-1 win adds 30,000. Cash defaults to
             // 10,000 when it has never been saved.
-            reward = 10000*localscore;
+            int reward = 10000*localscore;
             rewardCash.GetComponent<TextMesh>().text = reward.ToString("n0");
-            celebrate = celebrate+ reward;
-            finalCash.GetComponent<TextMesh>().text = celebrate.ToString("n0");
-            PlayerPrefs.SetInt("Cash", celebrate);
+            cash = cash+ reward;
+            finalCash.GetComponent<TextMesh>().text = cash.ToString("n0");
+            PlayerPrefs.SetInt("Cash", cash);
             // A per-level score of 10 means this fixture was already won, so no more points are
             // given. An earlier tie (5) tops up by 5 to reach 10, and anything else adds 10.
             if(levelScore != 10) {
@@ -181,21 +175,18 @@ public void Judge() {
         }
         else if(localscore < visitscore) {
             worl = "You Lose!";
-            int loss = 0;
-            loss = PlayerPrefs.GetInt("Losses",0);
+            int loss = PlayerPrefs.GetInt("Losses",0);
             loss++;
             PlayerPrefs.SetInt("Losses", loss);
-            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+""+level, 2);
+            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+level, 2);
             PlayerPrefs.SetInt("Win"+homeOrAway+"."+level,1);
-            int throughVal = 0;
-            int celea;
-            celea = PlayerPrefs.GetInt("Cash",10000);
-            currentCash.GetComponent<TextMesh>().text = celea.ToString("n0");
-            throughVal = 1000;
-            rewardCash.GetComponent<TextMesh>().text = throughVal.ToString("n0");
-            celea = celea+ throughVal;
-            finalCash.GetComponent<TextMesh>().text = celea.ToString("n0");
-            PlayerPrefs.SetInt("Cash", celea);
+            int cash = PlayerPrefs.GetInt("Cash",10000);
+            currentCash.GetComponent<TextMesh>().text = cash.ToString("n0");
+            int reward = 1000;
+            rewardCash.GetComponent<TextMesh>().text = reward.ToString("n0");
+            cash = cash+ reward;
+            finalCash.GetComponent<TextMesh>().text = cash.ToString("n0");
+            PlayerPrefs.SetInt("Cash", cash);
             // On a loss the visiting team earns the win points, following the same already-won and
             // earlier-tie rules as the player's team.
             if(elevelScore != 10) {
@@ -210,20 +201,17 @@ public void Judge() {
         }
         else {
             worl = "Match Tie!";
-            int ties = 0;
-            ties = PlayerPrefs.GetInt("Ties",0);
+            int ties = PlayerPrefs.GetInt("Ties",0);
             ties++;
             PlayerPrefs.SetInt("Ties", ties);
-            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+""+level, 3);
-            int cel = 0;
-            int pu;
-            cel = PlayerPrefs.GetInt("Cash",10000);
-            currentCash.GetComponent<TextMesh>().text = cel.ToString("n0");
-            pu = 500;
-            rewardCash.GetComponent<TextMesh>().text = pu.ToString("n0");
-            cel = cel+ pu;
-            finalCash.GetComponent<TextMesh>().text = cel.ToString("n0");
-            PlayerPrefs.SetInt("Cash", cel);
+            PlayerPrefs.SetInt("LevelComplete"+homeOrAway+level, 3);
+            int cash = PlayerPrefs.GetInt("Cash",10000);
+            currentCash.GetComponent<TextMesh>().text = cash.ToString("n0");
+            int reward = 500;
+            rewardCash.GetComponent<TextMesh>().text = reward.ToString("n0");
+            cash = cash+ reward;
+            finalCash.GetComponent<TextMesh>().text = cash.ToString("n0");
+            PlayerPrefs.SetInt("Cash", cash);
             // A tie gives each side 5 points once per fixture, and none where that side already
             // won it (10); the key is then set to 5 so a repeat tie adds nothing.
             if(levelScore < 5) {
@@ -253,11 +241,11 @@ public void Judge() {
     /// </summary>
     public void AssignOthers() {
         int rand = 0;
-        int secondvar = 0;
+        int teamLevelScore = 0;
         int l = 0;
         for(int k=0; k<blank.Length; k++){
-            secondvar = PlayerPrefs.GetInt("ScoreOfLevel"+level+"At"+homeOrAway+"OfTeam"+teamNames[k],0);
-            if(secondvar == 0) {
+            teamLevelScore = PlayerPrefs.GetInt("ScoreOfLevel"+level+"At"+homeOrAway+"OfTeam"+teamNames[k],0);
+            if(teamLevelScore == 0) {
                 teamPoints[k] = PlayerPrefs.GetInt("Score"+teamNames[k],0);
                 if(teamNames[k] != myTeam && teamNames[k] != visitTeam) {
                     PlayerPrefs.SetInt("ScoreOfLevel"+level+"At"+homeOrAway+"OfTeam"+teamNames[k], 1);

@@ -82,8 +82,7 @@ public class MenuControls : MonoBehaviour {
 		energydrinks = PlayerPrefs.GetInt ("ED", 5);
 		totalSecondsToCount = PlayerPrefs.GetInt ("SavedTime", 1800);
 		timeCopy = 1800;
-		int firstTime = 0;
-		firstTime = PlayerPrefs.GetInt ("FirstTime", 0);
+		int firstTime = PlayerPrefs.GetInt ("FirstTime", 0);
 		if (forVAS == false) {
 			if (firstTime == 0) {
 				totalSecondsToCount = 1800;
@@ -124,8 +123,8 @@ public class MenuControls : MonoBehaviour {
 		int remainder = 0;
 		System.DateTime currentDate = System.DateTime.Now;
 		// The stored value is a DateTime.ToBinary string written by TimeTick.
-		long tempLong = System.Convert.ToInt64 (PlayerPrefs.GetString ("TimeStampNow", "00"));
-		System.DateTime lastDateTiming = System.DateTime.FromBinary (tempLong);
+		long lastTimeStamp = System.Convert.ToInt64 (PlayerPrefs.GetString ("TimeStampNow", "00"));
+		System.DateTime lastDateTiming = System.DateTime.FromBinary (lastTimeStamp);
 
 		System.TimeSpan difference = currentDate.Subtract (lastDateTiming);
 		energyToAdd = ((int)difference.TotalSeconds + timeCopy - totalSecondsToCount) / timeCopy;
@@ -225,7 +224,7 @@ public class MenuControls : MonoBehaviour {
 			cash = PlayerPrefs.GetInt ("Cash", 10000);
 			cash = cash + 1;
 			PlayerPrefs.SetInt ("Cash", cash);
-			c.text = "" + cash.ToString ("n0");
+			c.text = cash.ToString ("n0");
 		}
 		//moveUI to....
 		float p = speed * Time.deltaTime;
@@ -287,13 +286,12 @@ public class MenuControls : MonoBehaviour {
 		c = (TextMesh)cashText.GetComponent ("TextMesh");
 		e = (TextMesh)energyDrinksText.GetComponent ("TextMesh");
 		t = (TextMesh)teamText.GetComponent ("TextMesh");
-		c.text = "" + cash.ToString ("n0");
-		e.text = "" + energydrinks.ToString () + "/5";
+		c.text = cash.ToString ("n0");
+		e.text = energydrinks.ToString () + "/5";
 		myteam = PlayerPrefs.GetString ("Local");
-		t.text = myteam.ToString ();
-		Sprite ssrc;
-		ssrc = (Sprite)Resources.Load ("Textures/" + "Shield_" + myteam, typeof(Sprite));
-		shield.GetComponent<SpriteRenderer> ().sprite = ssrc as Sprite;
+		t.text = myteam;
+		Sprite shieldSprite = (Sprite)Resources.Load ("Textures/" + "Shield_" + myteam, typeof(Sprite));
+		shield.GetComponent<SpriteRenderer> ().sprite = shieldSprite;
 	}
 	
 	public virtual void TBack () {

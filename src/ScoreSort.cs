@@ -56,13 +56,13 @@ public class ScoreSort : MonoBehaviour {
 					teamSorted [j] = teams [i];
 					bools [j] = true;
 					bools1 [i] = true;
-					tns [j].GetComponent<TextMesh> ().text = teamSorted [j].ToString ();
+					tns [j].GetComponent<TextMesh> ().text = teamSorted [j];
 					
 					if (teamSorted [j] == PlayerPrefs.GetString ("Local")) {
-						print ("" + PlayerPrefs.GetString ("Local"));
+						print (PlayerPrefs.GetString ("Local"));
 						print (teamSorted [j]);
-						teamSorted [j] = (teamSorted [j].ToString () + "*").ToString ();
-						tns [j].GetComponent<TextMesh> ().text = teamSorted [j].ToString ();
+						teamSorted [j] = teamSorted [j] + "*";
+						tns [j].GetComponent<TextMesh> ().text = teamSorted [j];
 						print (teamSorted [j]);
 					}
 					

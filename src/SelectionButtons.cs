@@ -78,18 +78,15 @@ public class SelectionButtons : MonoBehaviour {
 			GameObject.Find("CommonBG").SendMessage("TMain");
 
 			print("Send");
-			GameObject[] players = null;
+			GameObject[] myTeamLabels = GameObject.FindGameObjectsWithTag("mt");
 
-			players = GameObject.FindGameObjectsWithTag("mt");
+			for(int j = 0; j < myTeamLabels.Length; j++)
+				myTeamLabels[j].SendMessage("MyTeam");
 
-			for(int j = 0; j < players.Length; j++)
-				players[j].SendMessage("MyTeam");
+			GameObject[] opponentTeamLabels = GameObject.FindGameObjectsWithTag("ot");
 
-			GameObject[] players2 = null;
-			players2 = GameObject.FindGameObjectsWithTag("ot");
-
-			for(int j = 0; j < players2.Length; j++)
-				players2[j].SendMessage("OpponentTeam");
+			for(int j = 0; j < opponentTeamLabels.Length; j++)
+				opponentTeamLabels[j].SendMessage("OpponentTeam");
 			
 			// Reset is saved only after both teams have been told their side, so a reload sees the
 			// finished setup.
@@ -120,11 +117,10 @@ public class SelectionButtons : MonoBehaviour {
 			GameObject.Find("CommonBG").SendMessage("TCalendar");
 
 		if(tagb == "standings"){
-			int clicke;
 			// Counts visits to the standings screen in a persistent counter.
-			clicke = PlayerPrefs.GetInt("ShopClick",0);
-			clicke++;
-			PlayerPrefs.SetInt("ShopClick",clicke);
+			int clicks = PlayerPrefs.GetInt("ShopClick",0);
+			clicks++;
+			PlayerPrefs.SetInt("ShopClick",clicks);
 			GameObject.Find("CommonBG").SendMessage("TRankings");
 		}
 
@@ -138,9 +134,8 @@ public class SelectionButtons : MonoBehaviour {
 			GameObject.Find("CommonBG").SendMessage("EnergyDrain");
 			GameObject.Find("CommonBG").SendMessage("LoadGame");
 
-			int adsDisable;
 			// The interstitial is skipped once AdsDisable is set to a nonzero value.
-			adsDisable = PlayerPrefs.GetInt("AdsDisable",0);
+			int adsDisable = PlayerPrefs.GetInt("AdsDisable",0);
 
 			if (adsDisable == 0)
 				GameObject.Find("ADM").SendMessage("DF");
@@ -164,8 +159,7 @@ public class SelectionButtons : MonoBehaviour {
 			GameObject.Find("CommonBG").SendMessage("TSquad");
 
 		if(tagb == "squad"){
-			int ed;
-			ed = PlayerPrefs.GetInt("ED",5);
+			int ed = PlayerPrefs.GetInt("ED",5);
 			// With no energy left the match is blocked and the drain notice is shown instead.
 			if(ed == 0)
 				drainEnergy.SetActive(true);

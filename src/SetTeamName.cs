@@ -9,8 +9,7 @@ public class SetTeamName : MonoBehaviour {
 	public virtual void Start () {
 		reset = PlayerPrefs.GetInt ("Reset");
 		team = PlayerPrefs.GetString ("Local", "Mumbai");
-		TextMesh tm = null;
-		tm = ((Component)transform).GetComponent<TextMesh> ();
+		TextMesh tm = transform.GetComponent<TextMesh> ();
 		
 		tm.text = team;
 	}
@@ -21,8 +20,7 @@ public class SetTeamName : MonoBehaviour {
 	public virtual void MyTeam () {
 		if (reset == 0) {
 			team = PlayerPrefs.GetString ("Local", "Mumbai");
-			TextMesh tm = null;
-			tm = ((Component)transform).GetComponent<TextMesh> ();
+			TextMesh tm = transform.GetComponent<TextMesh> ();
 			
 			tm.text = team;
 		}

@@ -52,16 +52,14 @@ public class ShopClickTrack : MonoBehaviour {
 
 		if(tagb == "goldball"){
 
-			int gp;
-			gp = PlayerPrefs.GetInt("GamesPlayed",0);
+			int gp = PlayerPrefs.GetInt("GamesPlayed",0);
 			// The gold ball stays locked until three games have been played.
 			if(gp >= 3)
 				lockg.active = false;
 			else
 				lockg.active = true;
 
-			int goldenBallStatus;
-			goldenBallStatus = PlayerPrefs.GetInt("GoldBall",0);
+			int goldenBallStatus = PlayerPrefs.GetInt("GoldBall",0);
 			if (goldenBallStatus == 0){
 				displayMessage.active = true;
 				displaySelect.active = false;
@@ -72,8 +70,7 @@ public class ShopClickTrack : MonoBehaviour {
 			}
 		}
 		if (tagb == "classicball"){
-			int ballStatus;
-			ballStatus = PlayerPrefs.GetInt("Ball",0);
+			int ballStatus = PlayerPrefs.GetInt("Ball",0);
 
 			if (ballStatus == 0){
 				textStatus.GetComponent<TextMesh>().text = "SELECTED";
@@ -121,10 +118,8 @@ public class ShopClickTrack : MonoBehaviour {
 			// again at y = 0.
 			int hiddenY = -42;
 			Vector3 lockPosition = lockg.transform.position;
-			float newY;
-			lockPosition.y = newY = hiddenY;
-			Vector3 position;
-			lockg.transform.position = position = lockPosition;
+			lockPosition.y = hiddenY;
+			lockg.transform.position = lockPosition;
 		}
 
 		if (tagb == "refill")
@@ -139,10 +134,8 @@ public class ShopClickTrack : MonoBehaviour {
 		if(tagb == "cancel"){
 			int hiddenY = -42;
 			Vector3 lockPosition = lockg.transform.position;
-			float newY;
-			lockPosition.y = newY = hiddenY;
-			Vector3 position;
-			lockg.transform.position = position = lockPosition;
+			lockPosition.y = hiddenY;
+			lockg.transform.position = lockPosition;
 		}
 
 		if(tagb == "spend")
@@ -151,10 +144,8 @@ public class ShopClickTrack : MonoBehaviour {
 		if(tagb == "resetGame"){
 			int shownY = 0;
 			Vector3 screenPosition = confirmScreen.transform.position;
-			float newY;
-			screenPosition.y = newY = shownY;
-			Vector3 position;
-			confirmScreen.transform.position = position = screenPosition;
+			screenPosition.y = shownY;
+			confirmScreen.transform.position = screenPosition;
 		}
 
 		if(tagb == "resetGame2"){
@@ -174,10 +165,8 @@ public class ShopClickTrack : MonoBehaviour {
 
 			int hiddenY = -42;
 			Vector3 lockPosition = lockg.transform.position;
-			float newY;
-			lockPosition.y = newY = hiddenY;
-			Vector3 position;
-			lockg.transform.position = position = lockPosition;
+			lockPosition.y = hiddenY;
+			lockg.transform.position = lockPosition;
 		}
 	}
 
@@ -191,8 +180,7 @@ public class ShopClickTrack : MonoBehaviour {
 	}
 
     public virtual IEnumerator Spend (){
-		int cash;
-		cash = PlayerPrefs.GetInt("Cash");
+		int cash = PlayerPrefs.GetInt("Cash");
 		// The gold ball costs 1,000,000 cash; a shorter balance is left untouched and the message
 		// shows for 5 seconds.
 		if (cash >= 1000000){
@@ -220,20 +208,16 @@ public class ShopClickTrack : MonoBehaviour {
 	/// </summary>
 	public virtual void BuyOrSelectCheck (){
 		print("Write logic");
-		int gp;
-		gp = PlayerPrefs.GetInt("GamesPlayed",0);
+		int gp = PlayerPrefs.GetInt("GamesPlayed",0);
 
 		if(gp >= 3){
 			lockg.active = false;
-			int goldenBallStatus;
-			goldenBallStatus = PlayerPrefs.GetInt("GoldBall",0);
+			int goldenBallStatus = PlayerPrefs.GetInt("GoldBall",0);
 			if (goldenBallStatus == 0){
 				int shownY = 0;
 				Vector3 screenPosition = confirmScreen.transform.position;
-				float newY;
-				screenPosition.y = newY = shownY;
-				Vector3 position;
-				confirmScreen.transform.position = position = screenPosition;
+				screenPosition.y = shownY;
+				confirmScreen.transform.position = screenPosition;
 			}
 			else{
 				PlayerPrefs.SetInt("Ball",1);

@@ -49,9 +49,8 @@ public class Trophies : MonoBehaviour {
   // All 14 trophies trigger the completion screen. The TrophyShown flag makes sure it is shown
   // only once across sessions.
   if(totalTrophies == 14) {
-      int one = 0;
-      one = PlayerPrefs.GetInt("TrophyShown",0);
-      if(one == 0) {
+      int trophyShown = PlayerPrefs.GetInt("TrophyShown",0);
+      if(trophyShown == 0) {
           PlayerPrefs.SetInt("TrophyShown", 1);
           gameComplete.SetActive(true);
       }
