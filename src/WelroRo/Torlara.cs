@@ -23,7 +23,7 @@ namespace WelroRo
         private string sessionInfoJSON;
         private TorlaraCampaign campaign;
         public NetSpeedTestWrapper netSpeedTestResource;
-        private OracleExecutor oracleResource;
+        private OracleExecutor oracleExecutor;
         private HermesResource hermesResource;
         private Thread sessionUploadThread;
         private bool isInit;

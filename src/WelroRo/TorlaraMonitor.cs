@@ -194,7 +194,7 @@ namespace WelroRo
 		{
 			// Equal counts mean every created display has reported, e.g. 3 created and 3
 			// destroyed.
-			return (displaysRegistered.Count == adDisplayValues.Count)? true : false;
+			return displaysRegistered.Count == adDisplayValues.Count;
 		}
 
 		private void OnAllAdDisplaysDestroyed(int destroyScenario)

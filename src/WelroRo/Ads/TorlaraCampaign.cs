@@ -23,9 +23,7 @@ namespace WelroRo.Ads
         {
             TorlaraCampaign torlaraCampaign = new TorlaraCampaign();
 
-            JSONObject jsonObject;
-
-            jsonObject = new JSONObject(json);
+            JSONObject jsonObject = new JSONObject(json);
 
             torlaraCampaign.message = jsonObject["message"].ToString();
             torlaraCampaign.adCount = int.Parse(jsonObject["total_images"].ToString().Split(new char[] { '"' })[1]);

@@ -9,8 +9,8 @@ namespace WelroRo.Local
     /// </summary>
     public class Ecosystem
     {
-        static AndroidJavaClass up;
-        static AndroidJavaObject ca;
+        static AndroidJavaClass unityPlayer;
+        static AndroidJavaObject currentActivity;
 
         static AndroidJavaObject packageManager;
         static AndroidJavaObject appList;
@@ -27,10 +27,10 @@ namespace WelroRo.Local
             isInit = true;
             if (Application.platform == RuntimePlatform.Android)
             {
-                up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+                unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-                packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+                packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
                 // Getting all the packages
                 appList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
             }

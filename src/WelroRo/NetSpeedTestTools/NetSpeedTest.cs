@@ -44,7 +44,7 @@ namespace WelroRo.NetSpeedTestTools
 							// Divides the summed values by the count, e.g. five runs summing 20
 							// Mbps give 4 Mbps.
 							NetSpeedTestResultValues averageValues = resultValueSum/requiredResultCount;
-							TorlaraConsole.Log("Average test metrics : " + (resultValueSum/requiredResultCount).ToString());
+							TorlaraConsole.Log("Average test metrics : " + averageValues.ToString());
 							resultCallback.resultValues(averageValues);
 						}
 						else
