@@ -84,8 +84,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public Transform transform { get { return (Transform)components[0]; } }
 
         public T AddComponent<T>() where T : Component, new()
@@ -167,11 +165,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public Component GetComponent(string type)
-        {
-            return owner.GetComponent(type);
         }
     }
 
