@@ -127,9 +127,9 @@ public class MenuControls : MonoBehaviour {
 		System.DateTime lastDateTiming = System.DateTime.FromBinary (lastTimeStamp);
 
 		System.TimeSpan difference = currentDate.Subtract (lastDateTiming);
-		energyToAdd = ((int)difference.TotalSeconds + timeCopy - totalSecondsToCount) / timeCopy;
+		energyToAdd = (int)(((long)difference.TotalSeconds + timeCopy - totalSecondsToCount) / timeCopy);
 		remainder = (int)difference.TotalSeconds % 1800;
-		totalSecondsToCount = totalSecondsToCount - (int)difference.TotalSeconds + energyToAdd * timeCopy;
+		totalSecondsToCount = (int)(totalSecondsToCount - (long)difference.TotalSeconds + (long)energyToAdd * timeCopy);
 		EnergyResume ();
 	}
 	

@@ -123,6 +123,17 @@ public class GameTests
     }
 
     [Fact]
+    public void AMissingTimeStampLeavesTheCountdownWithinAPeriod()
+    {
+        Load("Main_Menu", "FirstTime", 1);
+        Run(0.5f);
+        Click("play1Button");
+        Run(0.6f);
+        Assert.Equal("4/5", Text("energyText"));
+        Assert.InRange(int.Parse(Text("textEnergyTime").Substring("Refill in ".Length).Split(':')[0]), 0, 29);
+    }
+
+    [Fact]
     public void AFixtureFillsBothSquadsOrShowsTheDrainNotice()
     {
         Load("Main_Menu", "ED", 0, "Local", "Delhi", "ci", 2);
